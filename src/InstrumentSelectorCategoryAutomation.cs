@@ -18,7 +18,7 @@ namespace torneTec.Visualization.Layouter
     [ClassInterface(ClassInterfaceType.None)]
     [ComDefaultInterface(typeof(IViInstrumentSelectorCategory))]
     [ComVisible(true)]
-    public class InstrumentSelectorCategoryAutomation : IViInstrumentSelectorCategory, IInstrumentSelectorCategoryInternal
+    public class InstrumentSelectorCategoryAutomation : IViInstrumentSelectorCategory, IInstrumentSelectorCategoryInternal, IInstrumentSelectorCategoriesInternal
     {
         #region Fields
 
@@ -445,7 +445,7 @@ namespace torneTec.Visualization.Layouter
         IEnumerator IInstrumentSelectorCategoryInternal.GetEnumerator()
         {
             // Each call returns a fresh enumerator starting before the first item.
-            return new InstrumentSelectorCategoryAutomationEnumerator(this);
+            return new InstrumentSelectorCategoriesAutomationEnumerator(this);
         }
 
         /// <summary>
@@ -611,6 +611,22 @@ namespace torneTec.Visualization.Layouter
         void IInstrumentSelectorCategoryInternal.Remove()
         {
             instrumentSelectorCategory.RemoveInternal();
+        }
+
+        /// <summary>
+        /// Number of items, as <see cref="InstrumentSelectorCategoriesAutomationEnumerator"/> reads it.
+        /// </summary>
+        int IInstrumentSelectorCategoriesInternal.Count
+        {
+            get { return ((IInstrumentSelectorCategoryInternal)this).Count; }
+        }
+
+        /// <summary>
+        /// Item by index, as <see cref="InstrumentSelectorCategoriesAutomationEnumerator"/> reads it.
+        /// </summary>
+        object IInstrumentSelectorCategoriesInternal.Item(object index)
+        {
+            return ((IInstrumentSelectorCategoryInternal)this).Item(index);
         }
 
         #endregion
