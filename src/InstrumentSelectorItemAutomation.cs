@@ -226,21 +226,21 @@ namespace torneTec.Visualization.Layouter
                         // The element name, display name and the entry's Name, Text and
                         // DisplayName are all set to the same value, so the library and the
                         // palette show one name.
-                        var CustomLibraryElement = instrumentSelectorItem.LibraryElement as CustomLibraryElement;
-                        if (CustomLibraryElement != null)
+                        var customLibraryElement = instrumentSelectorItem.LibraryElement as CustomLibraryElement;
+                        if (customLibraryElement != null)
                         {
-                            CustomLibraryElement.Name = value;
-                            CustomLibraryElement.DisplayName = value;
+                            customLibraryElement.Name = value;
+                            customLibraryElement.DisplayName = value;
                             instrumentSelectorItem.Name = value;
                             instrumentSelectorItem.Text = value;
                             instrumentSelectorItem.DisplayName = value;
                             // The owner is marked dirty before saving so the changed name is
                             // written; elements without an owner are saved only through the
                             // selector configuration.
-                            if (CustomLibraryElement.Owner != null)
+                            if (customLibraryElement.Owner != null)
                             {
-                                CustomLibraryElement.Owner.IsDirty = true;
-                                CustomLibraryElement.Owner.Save();
+                                customLibraryElement.Owner.IsDirty = true;
+                                customLibraryElement.Owner.Save();
                             }
                             instrumentSelector.SaveConfiguration();
                         }
