@@ -498,12 +498,11 @@ namespace torneTec.Visualization.Layouter
             var instrumentSelector = instrumentSelectorCategory.Item.ToolBox as InstrumentSelector;
             if (instrumentSelector != null)
             {
-                // ParentCategory
-                var categories = instrumentSelectorCategory.Item.Parent;
+                var parentCategory = instrumentSelectorCategory.Item.Parent;
                 // With a single entry there is nowhere to move, so nothing is removed or redrawn.
-                if (categories.Nodes.Count > 1)
+                if (parentCategory.Nodes.Count > 1)
                 {
-                    int itemIndex = categories.Nodes.IndexOf(instrumentSelectorCategory.Item);
+                    int itemIndex = parentCategory.Nodes.IndexOf(instrumentSelectorCategory.Item);
                     // The index is read before removal; after removal the collection holds one
                     // node fewer, so Count equals the old last index plus one only for the last
                     // entry.
@@ -511,14 +510,14 @@ namespace torneTec.Visualization.Layouter
                     // Wrap-around: if the category was last, itemIndex becomes -1 and the insert
                     // below puts it at position 0. Example with 3 entries, last at index 2: after
                     // removal Count is 2, so it is reinserted at 0.
-                    if (itemIndex == (categories.Nodes.Count))
+                    if (itemIndex == (parentCategory.Nodes.Count))
                     {
                         itemIndex = -1;
                     }
-                    categories.Nodes.Insert(itemIndex + 1, instrumentSelectorCategory.Item);
+                    parentCategory.Nodes.Insert(itemIndex + 1, instrumentSelectorCategory.Item);
                     // Parent is set again after reinsertion to keep the category attached to the
                     // same parent node.
-                    instrumentSelectorCategory.Item.Parent = categories;
+                    instrumentSelectorCategory.Item.Parent = parentCategory;
                     // The automation category list is rebuilt so that indices seen by scripts
                     // match the new order.
                     instrumentSelector.AutomationObject.UpdateAutomationCategories();
@@ -535,16 +534,15 @@ namespace torneTec.Visualization.Layouter
             var instrumentSelector = instrumentSelectorCategory.Item.ToolBox as InstrumentSelector;
             if (instrumentSelector != null)
             {
-                // ParentCategory
-                var categories = instrumentSelectorCategory.Item.Parent;
+                var parentCategory = instrumentSelectorCategory.Item.Parent;
                 // Skips the move when the category is already last, avoiding a needless remove,
                 // reinsert and redraw.
-                if ((categories.Nodes.Count > 1) && (categories.Nodes.IndexOf(instrumentSelectorCategory.Item) != (categories.Nodes.Count - 1)))
+                if ((parentCategory.Nodes.Count > 1) && (parentCategory.Nodes.IndexOf(instrumentSelectorCategory.Item) != (parentCategory.Nodes.Count - 1)))
                 {
                     instrumentSelectorCategory.Item.Remove();
                     // Inserting at Count, measured after removal, appends at the end.
-                    categories.Nodes.Insert(categories.Nodes.Count, instrumentSelectorCategory.Item);
-                    instrumentSelectorCategory.Item.Parent = categories;
+                    parentCategory.Nodes.Insert(parentCategory.Nodes.Count, instrumentSelectorCategory.Item);
+                    instrumentSelectorCategory.Item.Parent = parentCategory;
                     instrumentSelector.AutomationObject.UpdateAutomationCategories();
                     instrumentSelector.UpdateRedraw();
                 }
@@ -559,15 +557,14 @@ namespace torneTec.Visualization.Layouter
             var instrumentSelector = instrumentSelectorCategory.Item.ToolBox as InstrumentSelector;
             if (instrumentSelector != null)
             {
-                // ParentCategory
-                var categories = instrumentSelectorCategory.Item.Parent;
+                var parentCategory = instrumentSelectorCategory.Item.Parent;
 
                 // Skips the move when the category is already first.
-                if ((categories.Nodes.Count > 1) && (categories.Nodes.IndexOf(instrumentSelectorCategory.Item) != 0))
+                if ((parentCategory.Nodes.Count > 1) && (parentCategory.Nodes.IndexOf(instrumentSelectorCategory.Item) != 0))
                 {
                     instrumentSelectorCategory.Item.Remove();
-                    categories.Nodes.Insert(0, instrumentSelectorCategory.Item);
-                    instrumentSelectorCategory.Item.Parent = categories;
+                    parentCategory.Nodes.Insert(0, instrumentSelectorCategory.Item);
+                    instrumentSelectorCategory.Item.Parent = parentCategory;
                     instrumentSelector.AutomationObject.UpdateAutomationCategories();
                     instrumentSelector.UpdateRedraw();
                 }
@@ -582,23 +579,22 @@ namespace torneTec.Visualization.Layouter
             var instrumentSelector = instrumentSelectorCategory.Item.ToolBox as InstrumentSelector;
             if (instrumentSelector != null)
             {
-                // ParentCategory
-                var categories = instrumentSelectorCategory.Item.Parent;
+                var parentCategory = instrumentSelectorCategory.Item.Parent;
                 // Unlike the other moves, this also checks membership, since IndexOf would return
                 // -1 for a node not in the collection.
-                if (categories.Nodes.Count > 1 && categories.Nodes.Contains(instrumentSelectorCategory.Item))
+                if (parentCategory.Nodes.Count > 1 && parentCategory.Nodes.Contains(instrumentSelectorCategory.Item))
                 {
-                    int itemIndex = categories.Nodes.IndexOf(instrumentSelectorCategory.Item);
+                    int itemIndex = parentCategory.Nodes.IndexOf(instrumentSelectorCategory.Item);
                     instrumentSelectorCategory.Item.Remove();
                     // Wrap-around: the first entry moves to the end. Example with 3 entries: after
                     // removal Count is 2, itemIndex becomes 3, and the insert is at 2, the last
                     // position.
                     if (itemIndex == 0)
                     {
-                        itemIndex = categories.Nodes.Count + 1;
+                        itemIndex = parentCategory.Nodes.Count + 1;
                     }
-                    categories.Nodes.Insert(itemIndex - 1, instrumentSelectorCategory.Item);
-                    instrumentSelectorCategory.Item.Parent = categories;
+                    parentCategory.Nodes.Insert(itemIndex - 1, instrumentSelectorCategory.Item);
+                    instrumentSelectorCategory.Item.Parent = parentCategory;
                     instrumentSelector.AutomationObject.UpdateAutomationCategories();
                     instrumentSelector.UpdateRedraw();
                 }
